@@ -14,6 +14,8 @@ using AE.Net.Mail;
 
 using log4net;
 
+[assembly: log4net.Config.XmlConfigurator(Watch = true)]
+
 namespace GMailSender
 {
   class Program

@@ -52,6 +52,8 @@ namespace hiv
             {
                 DomDomain = "https://10.241.219.42:50000";
             }
+            // The setting HIV_DOMDOMAIN, where set, replaces the chosen address.
+            DomDomain = Environment.GetEnvironmentVariable("HIV_DOMDOMAIN") ?? DomDomain;
 
             if(Model == "HIVDR")
             {
