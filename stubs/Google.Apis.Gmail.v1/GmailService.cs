@@ -21,8 +21,6 @@ namespace Google.Apis.Gmail.v1
         public override string Name => "gmail";
         public override string BaseUri => Environment.GetEnvironmentVariable("GMAIL_API_BASE_URI") ?? "https://gmail.googleapis.com/";
         public override string BasePath => "";
-        public override string BatchUri => BaseUri + "batch";
-        public override string BatchPath => "batch";
         public override IList<string> Features => new string[0];
 
         public virtual UsersResource Users { get; }
