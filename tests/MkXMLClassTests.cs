@@ -13,7 +13,7 @@ namespace Tests
         static XmlElement Decode(string base64)
         {
             var xml = new XmlDocument();
-            xml.LoadXml(Encoding.Default.GetString(Convert.FromBase64String(base64)));
+            xml.Load(new MemoryStream(Convert.FromBase64String(base64)));
             return xml.DocumentElement;
         }
 
@@ -27,14 +27,14 @@ namespace Tests
         public void MkXMLCsvMakesTheLayoutOfEachCode(string code, int columns, string root, string row, string first, string last)
         {
             string file = Path.GetTempFileName();
-            string line = "\"臺北醫院\"," + string.Join(",", Enumerable.Range(1, columns - 1).Select(i => "值" + i));
+            string line = "\"臺北,醫院\"," + string.Join(",", Enumerable.Range(1, columns - 1).Select(i => "值" + i));
             File.WriteAllText(file, "表頭\r\n" + line + "\r\n" + line + "\r\n", Encoding.GetEncoding("Big5"));
 
             XmlElement xml = Decode(new mkXMLClass().mkXMLCsv("0123456789", code, file, ""));
 
             Assert.Equal(root, xml.Name);
             Assert.Equal(new[] { row, row }, xml.ChildNodes.Cast<XmlNode>().Select(n => n.Name));
-            Assert.Equal("臺北醫院", xml.FirstChild[first].InnerText);
+            Assert.Equal("臺北,醫院", xml.FirstChild[first].InnerText);
             Assert.Equal(last, xml.FirstChild.LastChild.Name);
             Assert.Equal("值" + (columns - 1), xml.FirstChild.LastChild.InnerText);
         }

@@ -1194,12 +1194,19 @@ namespace ExchangeXML_DLL
             }
 
 
-            // The inner builders return a .NET string decoded from Big5. Re-encoding uses
-            // Encoding.Default, the machine's ANSI code page, not Big5. The final bytes match the
-            // declared "Big5" only when the system code page is Big5 (950).
-            byte[] bytes = System.Text.Encoding.Default.GetBytes(rtnStr);
+            // The inner builders return a .NET string decoded from Big5. Re-encoding it as Big5
+            // makes the final bytes match the declared "Big5" whatever the system code page.
+            byte[] bytes = System.Text.Encoding.GetEncoding("Big5").GetBytes(rtnStr);
             rtnStr = Convert.ToBase64String(bytes);
             return rtnStr;
+        }
+
+        /// <summary>
+        /// Splits one CSV line on the commas outside double quotes and drops the quotes.
+        /// </summary>
+        private static string[] SplitCsvLine(string cline)
+        {
+            return Array.ConvertAll(System.Text.RegularExpressions.Regex.Split(cline, ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)"), field => field.Replace("\"", ""));
         }
 
         /// <summary>
@@ -1238,16 +1245,14 @@ namespace ExchangeXML_DLL
                     }
                     lab_tbdrdailyreport lab_tbdrdailyreport = new lab_tbdrdailyreport();
 
-                    // All double quotes are stripped before splitting on commas, so quoting does
-                    // not protect embedded commas. A quoted field like "a,b" becomes two fields
-                    // and shifts every later column by one.
-                    cline = cline.Replace("\"", "");
+                    // Only commas outside double quotes split the line, so a quoted field like
+                    // "a,b" stays one field; the quotes themselves are then dropped.
                     cline = cline.Replace("|@|", "");                    
                     // Fields are read strictly by position. A row with fewer than 30
                     // comma-separated fields throws IndexOutOfRangeException, and that exception
                     // escapes to the COM caller. A row with more fields has the extras silently
                     // ignored, and a blank line fails the same way as a short row.
-                    string[] exp = cline.Split(',');
+                    string[] exp = SplitCsvLine(cline);
                     int expi = 0;                    
 
                     lab_tbdrdailyreport.HOSP_ID = exp[expi++];
@@ -1361,9 +1366,8 @@ namespace ExchangeXML_DLL
                     }
                     lab_hivpredailyreport lab_hivpredailyreport = new lab_hivpredailyreport();
 
-                    cline = cline.Replace("\"", "");
                     cline = cline.Replace("|@|", "");
-                    string[] exp = cline.Split(',');
+                    string[] exp = SplitCsvLine(cline);
                     int expi = 0;
 
                     lab_hivpredailyreport.HOSP_ID = exp[expi++];
@@ -1448,9 +1452,8 @@ namespace ExchangeXML_DLL
                     }
                     lab_lamdailyreport lab_lamdailyreport = new lab_lamdailyreport();
 
-                    cline = cline.Replace("\"", "");
                     cline = cline.Replace("|@|", "");
-                    string[] exp = cline.Split(',');
+                    string[] exp = SplitCsvLine(cline);
                     int expi = 0;
 
                     lab_lamdailyreport.醫事機構代碼 = exp[expi++];
@@ -1508,9 +1511,8 @@ namespace ExchangeXML_DLL
                     }
                     lab_laddailyreport lab_laddailyreport = new lab_laddailyreport();
 
-                    cline = cline.Replace("\"", "");
                     cline = cline.Replace("|@|", "");
-                    string[] exp = cline.Split(',');
+                    string[] exp = SplitCsvLine(cline);
                     int expi = 0;
 
                     lab_laddailyreport.通報資料流水號 = exp[expi++];
@@ -1601,9 +1603,8 @@ namespace ExchangeXML_DLL
                     }
                     lab_icd10dailyreport lab_icd10dailyreport = new lab_icd10dailyreport();
 
-                    cline = cline.Replace("\"", "");
                     cline = cline.Replace("|@|", "");
-                    string[] exp = cline.Split(',');
+                    string[] exp = SplitCsvLine(cline);
                     int expi = 0;
 
                     lab_icd10dailyreport.PNAME = exp[expi++];

@@ -195,8 +195,11 @@ namespace hiv
                 string sendData = JsonConvert.SerializeObject(_cType);
                 string endpoiintUrl = "/api/UpExcCdcAPI/";
                 // The reply body is parsed as JSON, and only a value that prints as exactly "1"
-                // counts as accepted. Any other reply is logged and the file stays in place.
-                var result = JsonConvert.DeserializeObject(PostProduct(DomDomain + endpoiintUrl, sendData));
+                // counts as accepted. Any other reply, an empty or non-JSON one as its plain text,
+                // is logged and the file stays in place.
+                string reply = PostProduct(DomDomain + endpoiintUrl, sendData);
+                object result;
+                try { result = JsonConvert.DeserializeObject(reply) ?? reply; } catch (JsonException) { result = reply; }
                 if (result.ToString() == "1")
                 {
                     // Appending the MSGID suffix means the name no longer ends in .xml, so later
@@ -247,13 +250,16 @@ namespace hiv
             // client always negotiates TLS 1.2.
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12; //需要TLS1.2
 
-            var client = new HttpClient();
-
+            // The content, the client with its connections, and the response are released after
+            // each post.
+            using (httpContent)
+            using (var client = new HttpClient())
             // Blocking on .Result wraps failures in an AggregateException, which is why the
             // handler in Exchange unwraps up to two inner levels.
-            var result = client.PostAsync(URL, httpContent).Result;
-
-            return result.Content.ReadAsStringAsync().Result;
+            using (var result = client.PostAsync(URL, httpContent).Result)
+            {
+                return result.Content.ReadAsStringAsync().Result;
+            }
         }
         #endregion
         #endregion
