@@ -3,6 +3,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using Xunit;
+
+// Mono 6.8 can crash when test classes start programs from several threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {
