@@ -154,11 +154,11 @@ namespace hiv
             {
                 if (ex.InnerException != null)
                 {
-                    WriteLog(ex.Message.ToString() + "\r\n" + ex.InnerException.Message.ToString());
+                    WriteLog(ex.Message + "\r\n" + ex.InnerException.Message);
                 }
                 else
                 {
-                    WriteLog(ex.Message.ToString());
+                    WriteLog(ex.Message);
                 }
             }
         }
@@ -193,11 +193,11 @@ namespace hiv
                 nMSGID += _cType.MSGID+",";
                 _cType.DATA_LIST = Mixxml_doc;
                 string sendData = JsonConvert.SerializeObject(_cType);
-                string endpoiintUrl = "/api/UpExcCdcAPI/";
+                string endpointUrl = "/api/UpExcCdcAPI/";
                 // The reply body is parsed as JSON, and only a value that prints as exactly "1"
                 // counts as accepted. Any other reply, an empty or non-JSON one as its plain text,
                 // is logged and the file stays in place.
-                string reply = PostProduct(DomDomain + endpoiintUrl, sendData);
+                string reply = PostProduct(DomDomain + endpointUrl, sendData);
                 object result;
                 try { result = JsonConvert.DeserializeObject(reply) ?? reply; } catch (JsonException) { result = reply; }
                 if (result.ToString() == "1")
