@@ -10,8 +10,7 @@ namespace INVChecker.utils
     {
         public static void Run(string uri, string exec, MyHttpParams param)
         {
-            var handler = new HttpClientHandler();
-            using (handler)
+            using (var handler = new HttpClientHandler())
             {
                 handler.CookieContainer = new CookieContainer();
                 using (var client = new HttpClient(handler))
