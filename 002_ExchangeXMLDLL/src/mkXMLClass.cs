@@ -1293,9 +1293,9 @@ namespace ExchangeXML_DLL
                 
                 XmlSerializer serializer = new XmlSerializer(lab_tbdrdailyreportlist.GetType());
                 MemoryStream xmlstream = new MemoryStream();
-                // The writer emits Big5 bytes into the stream. Line 1235 decodes those bytes back
-                // with the same encoding, so characters that Big5 cannot represent are already
-                // lost at this point.
+                // The writer emits Big5 bytes into the stream. The GetString after Close decodes
+                // those bytes back with the same encoding, so characters that Big5 cannot
+                // represent are already lost at this point.
                 XmlTextWriter xmlTextWriter = new XmlTextWriter(xmlstream, System.Text.Encoding.GetEncoding("Big5"));
                 XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
                 ns.Add("", "");
